@@ -37,9 +37,7 @@ public class GameCtrl : MonoBehaviour
         if (PlayerPrefs.GetInt("Diffic", -1) == -1)
         {
             PlayerPrefs.SetInt("Diffic", 2);
-            // This default does not match the 3.4 used by level 2, so the first run plays at 3.5
-            // until a level is picked.
-            PlayerPrefs.SetFloat("WallCDTime", 3.5f);//生成的时间间隔越短越接近
+            PlayerPrefs.SetFloat("WallCDTime", 3.4f);//生成的时间间隔越短越接近
             PlayerPrefs.SetFloat("WallMoveSpeed", 2f);
         }
 
