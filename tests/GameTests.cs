@@ -1,4 +1,4 @@
-// One test a job, through SampleScene as the start builds it, each from a first run (no saved prefs).
+// One test per feature, through SampleScene as the host builds it, each from a first run (no saved prefs).
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The start, standing in for the engine's player: builds SampleScene and the prefabs (blank, no art),
+// The host, standing in for the engine's player: builds SampleScene and the prefabs (blank, no art),
 // then plays them from typed commands.
 using System;
 using System.Collections.Generic;
